@@ -110,15 +110,21 @@ public void Save()
 	//If the game has already been saved once
 	if(File.Exists(Application.persistentDataPath + "/playerInfo.nix"))
 	{
-		// A file shorter than four Int32 values makes ReadInt32 throw.
+		// A file shorter than four Int32 values makes ReadInt32 throw; the file is closed all the same.
 		FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.nix", FileMode.Open);
 		BinaryReader br = new BinaryReader(file);
 		PlayerData data = new PlayerData(); //Reads the save file so it can be used
-		data.score = br.ReadInt32();
-		data.tries = br.ReadInt32();
-		data.highScore = br.ReadInt32();
-		data.scoreStreak = br.ReadInt32();
-		br.Close(); //Closes the save file
+		try
+		{
+			data.score = br.ReadInt32();
+			data.tries = br.ReadInt32();
+			data.highScore = br.ReadInt32();
+			data.scoreStreak = br.ReadInt32();
+		}
+		finally
+		{
+			br.Close(); //Closes the save file
+		}
 		
 		//Loading save file
 		score = data.score; //Loads player score

@@ -358,6 +358,10 @@ public class GameTests
 		GameControl.control = null;
 		GameControl woken = new GameObject().AddComponent<GameControl>();
 		Assert.Equal((1, 2, 5, 2), (woken.score, woken.tries, woken.highScore, woken.scoreStreak));
+		File.WriteAllBytes(Application.persistentDataPath + "/playerInfo.nix", new byte[8]); //Cut short, as by an interrupted save
+		Assert.Throws<EndOfStreamException>(() => control.Load());
+		control.Save(); //The short file is closed again, so it can be saved over
+		Assert.Equal(new[] { 1, 2, 5, 2 }, Saved());
 	}
 
 	[Fact]
