@@ -35,20 +35,19 @@ public class TargetTrajectory : MonoBehaviour
 			lineRenderer.enabled = true;
 		}
 
-		// Despite its name this holds the point position, and segmentPosition holds the velocity.
-		Vector3 segmentVelocity = initialPosition; //Position variable for starting segment, if you wanted to print marks along the line
-		Vector3 segmentPosition = initialVelocity; //Velocity variable for starting segment segment, if you wanted to print marks along the line
+		Vector3 segmentPosition = initialPosition; //Position variable for starting segment, if you wanted to print marks along the line
+		Vector3 segmentVelocity = initialVelocity; //Velocity variable for starting segment, if you wanted to print marks along the line
 
 		for(int i = 0; i< segmentCount; i++) //Loop for setting the position of each of the 30 points
 		{
-			lineRenderer.SetPosition(i, segmentVelocity); //Sets each of the points in segment count - x,y,z position of the line segment (like a ribbon connecting to draw a line)
+			lineRenderer.SetPosition(i, segmentPosition); //Sets each of the points in segment count - x,y,z position of the line segment (like a ribbon connecting to draw a line)
 			lineRenderer.material.SetTextureScale("_MainTex", new Vector2(i * 2, 1));//Will scale texture on arrow as it reaches the end of segment count
 			
 			// Constant acceleration motion, p + v*t + 0.5*g*t squared, for one time step.
-			segmentVelocity = segmentVelocity + segmentPosition * segmentScale + 0.5f * gravity * segmentScale * segmentScale; //Determines the position of the next point
+			segmentPosition = segmentPosition + segmentVelocity * segmentScale + 0.5f * gravity * segmentScale * segmentScale; //Determines the position of the next point
 			// Velocity is updated after the position, so the position step uses the velocity at
 			// the start of that step.
-			segmentPosition = segmentPosition + gravity * segmentScale; //Determines the velocity at the next point
+			segmentVelocity = segmentVelocity + gravity * segmentScale; //Determines the velocity at the next point
 		}
 	}
 
